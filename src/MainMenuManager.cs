@@ -247,10 +247,6 @@ public class MainMenuManager : MenuManager
         // Intro Logo
         float timePassed = GameManager.TimePassed(timeIniLogoScroll);
 
-        // Overrides the measured time so the intro wait below is always treated as over, and the
-        // logo fade runs on the first frame.
-        timePassed = 11.0f;
-
         // The fade and video flag run once, guarded by bIniTimePassed, the first time the elapsed
         // time exceeds maxIniTime.
         if (!bIniTimePassed && timePassed > maxIniTime)
