@@ -357,8 +357,8 @@ public class MenuManager : MonoBehaviour
         ///	GUIButton: draws the button; true when released on it, while no dialog is open (or it is the dialog's).
         ///</summary>
 
-        // A press on a control is no drag nor tap of what lies under it
-        if (AnyInputInsideRect(AbsInputCoord(rect)))
+        // A press that starts on a control is no drag nor tap of what lies under it
+        if (Input.GetMouseButtonDown(0) && AnyInputInsideRect(AbsInputCoord(rect)))
         {
             bInputOnGUI = true;
         }

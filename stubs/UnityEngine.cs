@@ -216,7 +216,7 @@ namespace UnityEngine
         {
             string line = string.Format(CultureInfo.InvariantCulture, "{0} {1} \"{2}\" ({3:0},{4:0},{5:0},{6:0}){7}",
                                         call, style, text, r.x, r.y, r.width, r.height, state);
-            frame.Add(color.Equals(Color.white) ? line : line + " tint " + color);
+            frame.Add(color.ToString() == Color.white.ToString() ? line : line + " tint " + color);
         }
 
         // The mouse is released this frame inside the rect (GUI rects are from the top left).

@@ -13,15 +13,20 @@ public abstract class MenuTest
 {
     protected Scene scene;
     protected StringWriter output = new StringWriter();
-    protected string savePath = Path.Combine(Path.GetTempPath(), "menu-test-" + Guid.NewGuid() + ".txt");
+    protected string savePath;
+
+    protected MenuTest()
+    {
+        GoogleIAB.testPrices.Clear();
+        GoogleIAB.bTestPaid = false;
+    }
 
     protected void Start(string save = "", bool bOnline = true)
     {
+        savePath = Path.Combine(Path.GetTempPath(), "menu-test-" + Guid.NewGuid() + ".txt");
         File.WriteAllText(savePath, save.Replace(' ', '\n'));
         Environment.SetEnvironmentVariable("PLAYERPREFS", savePath);
         GameManager.settings = new GameSettings();
-        GoogleIAB.testPrices.Clear();
-        GoogleIAB.bTestPaid = false;
         Application.internetReachability = bOnline ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
         Console.SetOut(output);
         scene = new Scene();
@@ -39,10 +44,15 @@ public abstract class MenuTest
         foreach (string command in commands) scene.Run(command);
     }
 
-    // Taps the centre of the last thing drawn whose line holds part (its call, style or text)
-    protected void Tap(string part)
+    // Taps, in turn, the centre of the first thing drawn whose line holds each part (its call, style or text)
+    protected void Tap(params string[] parts)
     {
-        string line = scene.lastFrame.Last(l => l.Contains(part));
+        foreach (string part in parts) TapOne(part);
+    }
+
+    void TapOne(string part)
+    {
+        string line = scene.lastFrame.First(l => l.Contains(part));
         float[] r = line.Substring(line.IndexOf('(', line.LastIndexOf('"')) + 1).Split(')')[0].Split(',').Select(float.Parse).ToArray();
         scene.Run(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", r[0] + r[2] / 2, r[1] + r[3] / 2));
         scene.Run("wait 1");

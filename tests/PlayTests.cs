@@ -21,7 +21,7 @@ public class PlayTests : MenuTest
         StartMain("Gems=10000 HighScore_Scene_I=1200 Stars_Scene_I=2");
         Tap("Button_Play");
         Tap("\"Chapter II\"");
-        Tap("Button_Unlock");
+        Tap("Button Button_Unlock");
         Assert.True(Drawn("\"Unlock it for 9,000 gems?\""));
         Tap("Button_Yes");
         Assert.True(Drawn("\"1,000\"") && !Drawn("Button Button_Unlock"));
@@ -36,7 +36,7 @@ public class PlayTests : MenuTest
         Tap("Button_Play");
         Tap("DrawTexture - \"Chapter I\"");
         Tap("\"Scene 2\"");
-        Tap("Button_Unlock");
+        Tap("Button Button_Unlock");
         Assert.True(Drawn("\"You do not have enough gems.\""));
         Tap("Button_OK");
         Assert.False(Drawn("Button_OK"));
