@@ -63,7 +63,8 @@ public class Scene
                 Application.internetReachability = NetworkReachability.NotReachable;
                 break;
             case "online":
-                        break;
+                Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+                break;
             case "show":
                 lastFrame.ForEach(Console.WriteLine);
                 break;

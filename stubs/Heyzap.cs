@@ -1,6 +1,7 @@
 // Stand-in for the Heyzap ads and social plug-in (Heyzap, HZVideoAd, HZIncentivizedAd). The service is
 // not here: each call prints what it is asked. An ad fetched while online is available until shown.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class Heyzap
@@ -12,15 +13,16 @@ public class Heyzap
 
 public class HZVideoAd
 {
-    static System.Collections.Generic.HashSet<string> fetched = new System.Collections.Generic.HashSet<string>();
+    // Whether an ad of each tag is fetched
+    static Dictionary<string, bool> fetched = new Dictionary<string, bool>();
 
     public static void fetch(string tag)
     {
         Console.WriteLine("> HZVideoAd.fetch " + tag);
-        if (Application.internetReachability != NetworkReachability.NotReachable) fetched.Add(tag);
+        fetched[tag] = Application.internetReachability != NetworkReachability.NotReachable;
     }
-    public static bool isAvailable(string tag) { return fetched.Contains(tag); }
-    public static void show(string tag) { Console.WriteLine("> HZVideoAd.show " + tag); fetched.Remove(tag); }
+    public static bool isAvailable(string tag) { return fetched.TryGetValue(tag, out bool bFetched) && bFetched; }
+    public static void show(string tag) { Console.WriteLine("> HZVideoAd.show " + tag); fetched[tag] = false; }
 }
 
 public class HZIncentivizedAd

@@ -33,9 +33,9 @@ public abstract class MenuTest
     }
 
     // Start, and wait for the intro to end
-    protected void StartMain(string save = "")
+    protected void StartMain(string save = "", bool bOnline = true)
     {
-        Start(save);
+        Start(save, bOnline);
         scene.Run("wait 11");
     }
 

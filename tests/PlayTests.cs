@@ -7,10 +7,7 @@ public class PlayTests : MenuTest
     public void A_chosen_scene_loads_its_level()
     {
         StartMain("Unlocked_Scene_VI=1");
-        Tap("Button_Play");
-        Tap("\"Chapter II\"");
-        Tap("DrawTexture - \"Chapter II\"");
-        Tap("DrawTexture - \"Scene 6\"");
+        Tap("Button_Play", "\"Chapter II\"", "DrawTexture - \"Chapter II\"", "DrawTexture - \"Scene 6\"");
         Assert.Contains("> LoadLevel Scene_VI", output.ToString());
         Assert.True(scene.bEnded);
     }
@@ -19,9 +16,7 @@ public class PlayTests : MenuTest
     public void Unlocking_with_gems_takes_them_and_opens_the_chapter()
     {
         StartMain("Gems=10000 HighScore_Scene_I=1200 Stars_Scene_I=2");
-        Tap("Button_Play");
-        Tap("\"Chapter II\"");
-        Tap("Button Button_Unlock");
+        Tap("Button_Play", "\"Chapter II\"", "Button Button_Unlock");
         Assert.True(Drawn("\"Unlock it for 9,000 gems?\""));
         Tap("Button_Yes");
         Assert.True(Drawn("\"1,000\"") && !Drawn("Button Button_Unlock"));
@@ -33,10 +28,7 @@ public class PlayTests : MenuTest
     public void Too_few_gems_for_a_scene_open_a_dialog_and_take_nothing()
     {
         StartMain("Gems=500");
-        Tap("Button_Play");
-        Tap("DrawTexture - \"Chapter I\"");
-        Tap("\"Scene 2\"");
-        Tap("Button Button_Unlock");
+        Tap("Button_Play", "DrawTexture - \"Chapter I\"", "\"Scene 2\"", "Button Button_Unlock");
         Assert.True(Drawn("\"You do not have enough gems.\""));
         Tap("Button_OK");
         Assert.False(Drawn("Button_OK"));
