@@ -57,7 +57,7 @@ public class IABPluginManager
     public static string GetPriceFromProductID(string productID)
     {
         string price;
-        return (productID != null && prices.TryGetValue(productID, out price)) ? price : null;
+        return prices.TryGetValue(productID, out price) ? price : null;
     }
 
     public static int GetNGems(eProducts product)

@@ -163,7 +163,11 @@ namespace UnityEngine
 
         public static int GetInt(string key) { return Values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : 0; }
         public static void SetInt(string key, int value) { Values[key] = value.ToString(CultureInfo.InvariantCulture); }
-        public static void Save() { File.WriteAllLines(loadedPath, Values.Select(kv => kv.Key + "=" + kv.Value)); }
+        public static void Save()
+        {
+            IEnumerable<string> lines = Values.Select(kv => kv.Key + "=" + kv.Value);
+            File.WriteAllLines(loadedPath, lines);
+        }
     }
 
     public enum TextAnchor { MiddleLeft, MiddleCenter, MiddleRight }
