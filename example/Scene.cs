@@ -16,7 +16,8 @@ public class Scene
     // A level was loaded or the game quit
     public bool bEnded;
 
-    Vector3 mouse;
+    // The pointer, in pixels from the top left
+    float pointerX, pointerY;
 
     public Scene()
     {
@@ -49,15 +50,22 @@ public class Scene
                 for (int i = 0; i < Math.Round(arg(1) / frameTime); i++) Frame(false);
                 break;
             case "tap":
-                Frame(true, arg(1), arg(2));
+                pointerX = arg(1);
+                pointerY = arg(2);
+                Frame(true);
                 Frame(false);
                 break;
             case "drag":
-                for (int i = 0; i <= 10; i++) Frame(true, arg(1) + (arg(2) - arg(1)) * i / 10, arg(3));
+                pointerY = arg(3);
+                for (int i = 0; i <= 10; i++)
+                {
+                    pointerX = arg(1) + (arg(2) - arg(1)) * i / 10;
+                    Frame(true);
+                }
                 Frame(false);
                 break;
             case "escape":
-                Frame(false, mouse.x, Screen.height - mouse.y, true);
+                Frame(false, true);
                 break;
             case "offline":
                 Application.internetReachability = NetworkReachability.NotReachable;
@@ -76,25 +84,18 @@ public class Scene
         }
     }
 
-    // One frame; the pointer at (x, y) in pixels from the top left
-    void Frame(bool pressed, float x, float y, bool escape = false)
+    void Frame(bool pressed, bool escape = false)
     {
         if (bEnded) return;
-        mouse = new Vector3(x, Screen.height - y, 0);
         Time.deltaTime = frameTime;
         Time.time += frameTime;
         Time.realtimeSinceStartup += frameTime;
-        Input.SetFrame(pressed, mouse, escape);
+        Input.SetFrame(pressed, new Vector3(pointerX, Screen.height - pointerY, 0), escape);
 
         menu.Update();
         GUI.frame.Clear();
         menu.OnGUI();
         lastFrame = GUI.frame.ToList();
         bEnded = Application.loadedLevelName != null || Application.isQuitting;
-    }
-
-    void Frame(bool pressed)
-    {
-        Frame(pressed, mouse.x, Screen.height - mouse.y);
     }
 }

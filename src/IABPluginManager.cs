@@ -124,7 +124,7 @@ public class IABPluginManager
             case eProducts.ID_ChapterIV:
             case eProducts.ID_ChapterV:
                 // A chapter's unlock opens its first scene
-                stats.UnlockScene((product - eProducts.ID_MiniLaser + 1) * (GameManager.maxScenes / GameManager.maxChapters));
+                stats.UnlockScene((product - eProducts.ID_MiniLaser + 1) * PlayerStats.scenesPerChapter);
                 break;
         }
     }

@@ -6,7 +6,7 @@ public class PlayerStats
     ///	PlayerStats: the player's progress, kept in PlayerPrefs and saved at once: the gems, and for each
     ///	flat scene whether it is unlocked, its high score and its stars (0 to 3).
     ///</summary>
-    private const int scenesPerChapter = GameManager.maxScenes / GameManager.maxChapters;
+    public const int scenesPerChapter = GameManager.maxScenes / GameManager.maxChapters;
 
     public int GetGems()
     {
@@ -67,9 +67,11 @@ public class PlayerStats
 
         for (int i = nChapter * scenesPerChapter; i < (nChapter + 1) * scenesPerChapter; i++)
         {
-            if (GetStarsScene(i) < stars)
+            int sceneStars = GetStarsScene(i);
+
+            if (sceneStars < stars)
             {
-                stars = GetStarsScene(i);
+                stars = sceneStars;
             }
         }
         return stars;
