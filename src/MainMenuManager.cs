@@ -276,7 +276,7 @@ public class MainMenuManager : MenuManager
 
         // Set by any pressed button; at the end of the frame it triggers a new AdMob banner
         // request.
-        bool bToggleStyle = false;
+        bool bButtonPressed = false;
 
         // Create windows
         Rect windowRect;
@@ -299,7 +299,7 @@ public class MainMenuManager : MenuManager
 
         if (GUIButton(windowRect, uiStyle, LanguageManager.GetString(LanguageManager.eStrings.Leaderboards)))
         {
-            bToggleStyle = true;
+            bButtonPressed = true;
             // Every online button checks reachability first and shows the offline dialog instead
             // of calling the service.
             if (Application.internetReachability == NetworkReachability.NotReachable)
@@ -319,7 +319,7 @@ public class MainMenuManager : MenuManager
 
         if (GUIButton(windowRect, uiStyle, LanguageManager.GetString(LanguageManager.eStrings.Achievements)))
         {
-            bToggleStyle = true;
+            bButtonPressed = true;
             if (Application.internetReachability == NetworkReachability.NotReachable)
             {
                 SetCurrentDialog(eDialog.YouAreOffline);
@@ -337,7 +337,7 @@ public class MainMenuManager : MenuManager
 
         if (GUIButton(windowRect, uiStyle, LanguageManager.GetString(LanguageManager.eStrings.Store)))
         {
-            bToggleStyle = true;
+            bButtonPressed = true;
 
             ChangeCurrentScreen(eMenuScreen.Store);
         }
@@ -348,7 +348,7 @@ public class MainMenuManager : MenuManager
 
         if (GUIButton(windowRect, uiStyle, LanguageManager.GetString(LanguageManager.eStrings.Play)))
         {
-            bToggleStyle = true;
+            bButtonPressed = true;
 
             ChangeCurrentScreen(eMenuScreen.ChapterSel);
         }
@@ -360,7 +360,7 @@ public class MainMenuManager : MenuManager
 
         if (GUIButton(windowRect, uiStyle, LanguageManager.GetString(LanguageManager.eStrings.Spells)))
         {
-            bToggleStyle = true;
+            bButtonPressed = true;
 
             ChangeCurrentScreen(eMenuScreen.Spells);
         }
@@ -372,7 +372,7 @@ public class MainMenuManager : MenuManager
 
         if (GUIButton(windowRect, uiStyle, LanguageManager.GetString(LanguageManager.eStrings.Settings)))
         {
-            bToggleStyle = true;
+            bButtonPressed = true;
 
             ChangeCurrentScreen(eMenuScreen.Settings);
         }
@@ -384,7 +384,7 @@ public class MainMenuManager : MenuManager
 
         if (GUIButton(windowRect, uiStyle, LanguageManager.GetString(LanguageManager.eStrings.GameHelp)))
         {
-            bToggleStyle = true;
+            bButtonPressed = true;
 
             ChangeCurrentScreen(eMenuScreen.GameHelp);
         }
@@ -398,7 +398,7 @@ public class MainMenuManager : MenuManager
 
             if (GUIButton(windowRect, uiStyle, LanguageManager.GetString(LanguageManager.eStrings.MoreGames)))
             {
-                bToggleStyle = true;
+                bButtonPressed = true;
                 if (Application.internetReachability == NetworkReachability.NotReachable)
                 {
                     SetCurrentDialog(eDialog.YouAreOffline);
@@ -422,7 +422,7 @@ public class MainMenuManager : MenuManager
 
             if (GUIButton(windowRect, uiStyle))
             {
-                bToggleStyle = true;
+                bButtonPressed = true;
                 if (Application.internetReachability == NetworkReachability.NotReachable)
                 {
                     SetCurrentDialog(eDialog.YouAreOffline);
@@ -439,7 +439,7 @@ public class MainMenuManager : MenuManager
 
         if (GUIButton(windowRect, uiStyle))
         {
-            bToggleStyle = true;
+            bButtonPressed = true;
 
             if (Application.internetReachability == NetworkReachability.NotReachable)
             {
@@ -452,7 +452,7 @@ public class MainMenuManager : MenuManager
         }
 
         // AdMob: We are doing any action, so request a new banner test ad
-        if (bToggleStyle && !GameManager.isPC && GameManager.settings.AdMob)
+        if (bButtonPressed && !GameManager.isPC && GameManager.settings.AdMob)
         {
             AdMobPlugin.RequestBannerAd(AdMobPluginManager.sIsTesting);
         }
@@ -508,7 +508,7 @@ public class MainMenuManager : MenuManager
         bool bSufficientGems = (PlayerManager.GetStats().GetGems() >= nGems);
 
         // unlock by money            
-        string p = null;
+        string productID = null;
 
         if (id == chapterSelWS.sel && !bSelectPanel) // Chapter after last unlocked
         {
@@ -523,7 +523,7 @@ public class MainMenuManager : MenuManager
             {
                 // Chapter products are mapped from ID_MiniLaser with an offset of id - 1; chapter
                 // 0 has no product.
-                p = IABPluginManager.GetProductID(IABPluginManager.eProducts.ID_MiniLaser + id - 1); // id 0 is not used by IAP
+                productID = IABPluginManager.GetProductID(IABPluginManager.eProducts.ID_MiniLaser + id - 1); // id 0 is not used by IAP
             }
         }
 
@@ -533,16 +533,16 @@ public class MainMenuManager : MenuManager
             // from 1 at maxRatio to 0.7 at smaller sizes, then clamped to 0..1, so near-centre
             // panels are not dimmed.
             float maxRatio = 1.0f - (1 - chapterSelWS.minRelSize) / 3;
-            float ratio2 = (ratio - maxRatio) / (1.0f - maxRatio);
+            float brightness = (ratio - maxRatio) / (1.0f - maxRatio);
             // darkener
             float minRatio = 0.7f;
 
-            ratio2 = ratio2 * (1.0f - minRatio) + minRatio;
-            ratio2 = Mathf.Clamp01(ratio2);
+            brightness = brightness * (1.0f - minRatio) + minRatio;
+            brightness = Mathf.Clamp01(brightness);
 
             // GUI.color tints everything drawn after it. It is reset to white at the end of the
             // method so later panels and screens are not darkened.
-            GUI.color = new Color(ratio2, ratio2, ratio2, 1.0f);
+            GUI.color = new Color(brightness, brightness, brightness, 1.0f);
         }
 
         // Draw Window: use GUILayour instead
@@ -580,8 +580,8 @@ public class MainMenuManager : MenuManager
 
         if (!bSelectPanel)
         {
-            Vector2 vNormalButtonSize = bigButtonSize * ratio;
-            windowRect = new Rect(windowRect.x, windowRect.y, vNormalButtonSize.x, vNormalButtonSize.y);
+            Vector2 vButtonSize = bigButtonSize * ratio;
+            windowRect = new Rect(windowRect.x, windowRect.y, vButtonSize.x, vButtonSize.y);
             GUIStyle uiStyle = GUI.skin.GetStyle("Button_Unlock");
 
             if (id == chapterSelWS.sel)
@@ -591,7 +591,7 @@ public class MainMenuManager : MenuManager
                     if (payWithMoney)
                     {
                         // Buy with money
-                        GoogleIAB.purchaseProduct(p, GameManager.sSecretKey);
+                        GoogleIAB.purchaseProduct(productID, GameManager.sSecretKey);
                     }
                     else if (bSufficientGems)
                     {
@@ -648,12 +648,12 @@ public class MainMenuManager : MenuManager
 
                 // Each half is shifted by the other half's width so the label and score together
                 // stay centred on vPos.
-                float scoreSize = RelScreenX(sTextsStyle.CalcSize(guiText).x);
-                float currScoreSize = RelScreenX(sTextsStyle.CalcSize(guiScore).x);
+                float textWidth = RelScreenX(sTextsStyle.CalcSize(guiText).x);
+                float scoreWidth = RelScreenX(sTextsStyle.CalcSize(guiScore).x);
 
-                DrawText(vPos - new Vector2(currScoreSize / 2, 0.0f), sText, null,
+                DrawText(vPos - new Vector2(scoreWidth / 2, 0.0f), sText, null,
                         GetFontSize(eFontSize.Normal) * ratio, TextAnchor.MiddleCenter, textColorNormal);
-                DrawText(vPos + new Vector2(scoreSize / 2, 0.0f), sMaxScore, null,
+                DrawText(vPos + new Vector2(textWidth / 2, 0.0f), sMaxScore, null,
                         GetFontSize(eFontSize.Normal) * ratio, TextAnchor.MiddleCenter, textColorActive);
 
                 DrawStars(new Vector2(windowRect.x, windowRect.y - 0.26f * ratio), 
@@ -750,7 +750,7 @@ public class MainMenuManager : MenuManager
                     string priceText = null;
                     if (IABPluginManager.IsQueryReady())
                     {
-                        priceText = IABPluginManager.GetPriceFromProductID(p);
+                        priceText = IABPluginManager.GetPriceFromProductID(productID);
                     }
                     // priceText stays null until the billing query is ready.
                     DrawText(new Vector2(vTogglePos.x, vPos.y), priceText, null, GetFontSize(eFontSize.Small), TextAnchor.MiddleCenter, textColorActive);
@@ -868,14 +868,14 @@ public class MainMenuManager : MenuManager
         if (bDarken)
         {
             float maxRatio = 1.0f - (1 - sceneSelWS.minRelSize) / 3;
-            float ratio2 = (ratio - maxRatio) / (1.0f - maxRatio);
+            float brightness = (ratio - maxRatio) / (1.0f - maxRatio);
             // darkener
             float minRatio = 0.7f;
 
-            ratio2 = ratio2 * (1.0f - minRatio) + minRatio;
-            ratio2 = Mathf.Clamp01(ratio2);
+            brightness = brightness * (1.0f - minRatio) + minRatio;
+            brightness = Mathf.Clamp01(brightness);
 
-            GUI.color = new Color(ratio2, ratio2, ratio2, 1.0f);
+            GUI.color = new Color(brightness, brightness, brightness, 1.0f);
         }
 
         // Draw Window: use GUILayout instead
@@ -912,8 +912,8 @@ public class MainMenuManager : MenuManager
 
         if (!bSelectPanel)
         {
-            Vector2 vNormalButtonSize = bigButtonSize * ratio;
-            windowRect = new Rect(windowRect.x, windowRect.y, vNormalButtonSize.x, vNormalButtonSize.y);
+            Vector2 vButtonSize = bigButtonSize * ratio;
+            windowRect = new Rect(windowRect.x, windowRect.y, vButtonSize.x, vButtonSize.y);
             GUIStyle uiStyle = GUI.skin.GetStyle("Button_Unlock");
 
             if (id == sceneSelWS.sel)
@@ -966,12 +966,12 @@ public class MainMenuManager : MenuManager
 
                 sTextsStyle.fontSize = (int)AbsScreenY(GetFontSize(eFontSize.Normal) * ratio);
 
-                float scoreSize = RelScreenX(sTextsStyle.CalcSize(guiText).x);
-                float currScoreSize = RelScreenX(sTextsStyle.CalcSize(guiScore).x);
+                float textWidth = RelScreenX(sTextsStyle.CalcSize(guiText).x);
+                float scoreWidth = RelScreenX(sTextsStyle.CalcSize(guiScore).x);
 
-                DrawText(vPos - new Vector2(currScoreSize / 2, 0.0f), sText, null,
+                DrawText(vPos - new Vector2(scoreWidth / 2, 0.0f), sText, null,
                         GetFontSize(eFontSize.Normal) * ratio, TextAnchor.MiddleCenter, textColorNormal);
-                DrawText(vPos + new Vector2(scoreSize / 2, 0.0f), sMaxScore, null,
+                DrawText(vPos + new Vector2(textWidth / 2, 0.0f), sMaxScore, null,
                         GetFontSize(eFontSize.Normal) * ratio, TextAnchor.MiddleCenter, textColorActive);
 
                 DrawStars(new Vector2(windowRect.x, windowRect.y - 0.26f * ratio),
@@ -1134,14 +1134,14 @@ public class MainMenuManager : MenuManager
         if (bDarken)
         {
             float maxRatio = 1.0f - (1 - storeSelWS.minRelSize) / 3;
-            float ratio2 = (ratio - maxRatio) / (1.0f - maxRatio);
+            float brightness = (ratio - maxRatio) / (1.0f - maxRatio);
             // darkener
             float minRatio = 0.7f;
 
-            ratio2 = ratio2 * (1.0f - minRatio) + minRatio;
-            ratio2 = Mathf.Clamp01(ratio2);
+            brightness = brightness * (1.0f - minRatio) + minRatio;
+            brightness = Mathf.Clamp01(brightness);
 
-            GUI.color = new Color(ratio2, ratio2, ratio2, 1.0f);
+            GUI.color = new Color(brightness, brightness, brightness, 1.0f);
         }
 
         // Draw Window: use GUILayour instead
