@@ -211,7 +211,7 @@ public class MainMenuManager : MenuManager
     void LoadScene(eMenuChapter idChapter, eMenuScene idScene)
     {
         ///<summary>
-        ///	LoadLevel: unsubscribe current script events and load next scene.
+        ///	LoadScene: unsubscribe current script events and load next scene.
         ///</summary>
         if (!GameManager.isPC && GameManager.settings.AdMob)
         {
@@ -230,7 +230,7 @@ public class MainMenuManager : MenuManager
             // Scene index is chapter * maxSceneSel + scene, the same flat numbering used for
             // unlocks, prices and textures. With 25 scenes over 5 chapters, chapter 2 scene 3
             // loads flat scene 13.
-            Application.LoadLevel(GameManager.GetSceneLoadName((int)idChapter * maxSceneSel + (int)idScene)); ;
+            Application.LoadLevel(GameManager.GetSceneLoadName((int)idChapter * maxSceneSel + (int)idScene));
         }
         // Runs after Application.LoadLevel is requested; the level switch takes effect at the end
         // of the frame, so this object still finishes the current call.
@@ -254,7 +254,7 @@ public class MainMenuManager : MenuManager
             bIniTimePassed = true;
 
             // Fade in
-            CameraFade.StartAlphaFade(new Color32(255, 255, 255, 255), true, 1.0f);
+            CameraFade.StartAlphaFade(Color.white, true, 1.0f);
             HeyzapManager.bStartVideoPlayed = true;
         }
 
@@ -545,7 +545,7 @@ public class MainMenuManager : MenuManager
             GUI.color = new Color(brightness, brightness, brightness, 1.0f);
         }
 
-        // Draw Window: use GUILayour instead
+        // Draw Window
         GUI.DrawTexture(AbsScreenCoord(windowRect), textureMisc[(int)eMiscTextures.Panel]);
 
         if (!AnyActiveDialog())
@@ -623,11 +623,11 @@ public class MainMenuManager : MenuManager
             // Texts
             Vector2 vPos = new Vector2(windowRect.x, windowRect.y + windowRect.height / 2 - 0.11f * ratio);
             // Title
-            DrawText(vPos, LanguageManager.GetString((LanguageManager.eStrings.Chapter_I + id)),
+            DrawText(vPos, LanguageManager.GetString(LanguageManager.eStrings.Chapter_I + id),
                      null, GetFontSize(eFontSize.Normal) * ratio, TextAnchor.MiddleCenter, textColorNormal);
             vPos.y -= GetFontSize(eFontSize.Normal, true) * 0.8f * ratio;
             // Subtitle
-            DrawText(vPos, LanguageManager.GetString((LanguageManager.eStrings.ChapterName_I + id)),
+            DrawText(vPos, LanguageManager.GetString(LanguageManager.eStrings.ChapterName_I + id),
                      null, GetFontSize(eFontSize.Normal) * ratio, TextAnchor.MiddleCenter, textColorActive);
 
             string sText, sMaxScore;
@@ -730,7 +730,7 @@ public class MainMenuManager : MenuManager
 
                 // The money price is shown for the first three chapters, or for later chapters
                 // once flat scene 14 is unlocked.
-                if (chapterSelWS.sel < 3 || PlayerManager.GetStats().GetUnlockedScene(14) == true)
+                if (chapterSelWS.sel < 3 || PlayerManager.GetStats().GetUnlockedScene(14))
                 {
                     // Avoid the button is clicked, toggle then selected, and the load screen starts instantly
                     if (AnyInputInsideRect(AbsInputCoord(windowRect)))
@@ -824,8 +824,8 @@ public class MainMenuManager : MenuManager
             }
         }
 
-        // The FreeGems text is formatted with a fixed value of 50.
-        DrawText(new Vector2(windowRect.x - windowRect.width / 1.8f, windowRect.y), string.Format(LanguageManager.GetString(LanguageManager.eStrings.FreeGems), 50),
+        // The FreeGems text shows the gems that a rewarded video gives.
+        DrawText(new Vector2(windowRect.x - windowRect.width / 1.8f, windowRect.y), string.Format(LanguageManager.GetString(LanguageManager.eStrings.FreeGems), HeyzapManager.freeGems),
                  null, GetFontSize(eFontSize.VerySmall), TextAnchor.MiddleRight, textColorActive);
 
         BackButton(eMenuScreen.Main);
@@ -878,7 +878,7 @@ public class MainMenuManager : MenuManager
             GUI.color = new Color(brightness, brightness, brightness, 1.0f);
         }
 
-        // Draw Window: use GUILayout instead
+        // Draw Window
         GUI.DrawTexture(AbsScreenCoord(windowRect), textureMisc[(int)eMiscTextures.Panel]);
 
         if (!AnyActiveDialog())
@@ -1056,7 +1056,7 @@ public class MainMenuManager : MenuManager
             }
         }
 
-        DrawText(new Vector2(windowRect.x - windowRect.width / 1.8f, windowRect.y), string.Format(LanguageManager.GetString(LanguageManager.eStrings.FreeGems), 50),
+        DrawText(new Vector2(windowRect.x - windowRect.width / 1.8f, windowRect.y), string.Format(LanguageManager.GetString(LanguageManager.eStrings.FreeGems), HeyzapManager.freeGems),
                  null, GetFontSize(eFontSize.VerySmall), TextAnchor.MiddleRight, textColorActive);
 
         BackButton(eMenuScreen.ChapterSel);
@@ -1144,7 +1144,7 @@ public class MainMenuManager : MenuManager
             GUI.color = new Color(brightness, brightness, brightness, 1.0f);
         }
 
-        // Draw Window: use GUILayour instead
+        // Draw Window
         GUI.DrawTexture(AbsScreenCoord(windowRect), textureMisc[(int)eMiscTextures.Panel]);        
 
         if (id != storeSelWS.sel && !AnyActiveDialog() && CheckInputUpRect(AbsInputCoord(windowRect)) && LatestInputNear())
